@@ -755,13 +755,13 @@ namespace Wizard.Vcp
                 // neither operand has side effects.
                 if (MainWindow.mainWindow.IsLathe & valueChanged)
                 {
-                    // The folder is resources\vcp\Buttons\<button text>. GetFiles throws
+                    // The folder is resources\vcp\Buttons\<new button text>. GetFiles throws
                     // DirectoryNotFoundException if it does not exist.
-                    DirectoryInfo dirInfo = new DirectoryInfo(@"resources\vcp\Buttons\" + button_node.InnerText);
+                    DirectoryInfo dirInfo = new DirectoryInfo(@"resources\vcp\Buttons\" + directory);
                     FileInfo[] files = dirInfo.GetFiles("*");
                     foreach (FileInfo file in files)
                     {
-                        if (Path.GetFileNameWithoutExtension(file.Name) == button_node.InnerText)
+                        if (Path.GetFileNameWithoutExtension(file.Name) == directory)
                         {
                             if (file.Extension == ".xml")
                                 continue;
@@ -769,7 +769,7 @@ namespace Wizard.Vcp
 
                     }
 
-                    ParsePlcInfo(button_node, axis, dir);
+                    ParsePlcInfo(directory, axis, dir);
                 }
             }
         }
@@ -778,14 +778,14 @@ namespace Wizard.Vcp
         /// This keeps the button definition's skin_event_num in line with the jog slot it now
         /// occupies. Axis3 + is 35 and - is 45; Axis4 + is 31 and - is 41.
         /// </summary>
-        private static void ParsePlcInfo(XmlNode button_node, int axis, char dir)
+        private static void ParsePlcInfo(string button_name, int axis, char dir)
         {
             XmlDocument doc = new XmlDocument();
             int skin_event_num = 0;
 
-            // For example, text "a_positive" gives
+            // For example, the name "a_positive" gives
             // .\resources\vcp\Buttons\a_positive\a_positive.xml.
-            string docPath = ".\\resources\\vcp\\Buttons\\" + button_node.InnerText + "\\" + button_node.InnerText + ".xml";
+            string docPath = ".\\resources\\vcp\\Buttons\\" + button_name + "\\" + button_name + ".xml";
 
             // A definition that is missing or unreadable is skipped silently, and the skin still
             // saves.
