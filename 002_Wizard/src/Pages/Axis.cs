@@ -34,6 +34,13 @@ namespace Wizard.Pages
         public int HomePriority { get; set; }
 
         /// <summary>
+        /// The software travel limits, from home: the plus limit 0 or more, the minus limit 0 or
+        /// less.
+        /// </summary>
+        public double PlusTravelLimit { get; set; }
+        public double MinusTravelLimit { get; set; }
+
+        /// <summary>
         /// A slaved axis moves with its partner, so it takes the partner's motion settings. Its
         /// number, label, direction reversal and home sequence stay its own. A null partner leaves
         /// it as it is.

@@ -28,7 +28,6 @@ namespace Wizard.Pages.Views
         public void Load(Data data)
         {
             this.data = data;
-            this.DataContext = data;
             infoTextBlock.Visibility = System.Windows.Visibility.Collapsed;
 
             // The fourth axis has its own settings only when the pairing value converts to false
@@ -36,6 +35,9 @@ namespace Wizard.Pages.Views
             // hidden below.
             this.isFourthAxisEnabled = !Convert.ToBoolean(data.PairedAxes.SlaveAxisPairingValue);
             this.isAutoSquaring = Convert.ToBoolean(data.PairedAxes.AutomaticOrManualSquaring);
+            // The boxes' bindings fill them once the DataContext is set, and the sequence boxes'
+            // TextChanged handlers read isFourthAxisEnabled, so it is set first.
+            this.DataContext = data;
             if (!this.isFourthAxisEnabled)
             {
                 LabelAxis4HomeDirection.Visibility = System.Windows.Visibility.Collapsed;
