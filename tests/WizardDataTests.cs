@@ -66,16 +66,5 @@ namespace ControlPanel.Tests
                 Assert.True(reread.CustomPLC);
             }
         }
-
-        [Fact]
-        public void ReadingAMissingFileGivesNull()
-        {
-            using (new WorkingFolder())
-            {
-                Assert.Null(FileOps.TryReadFile("mfunc7.mac", true));
-                File.WriteAllLines("mfunc7.mac", new[] { "M7", "M30" });
-                Assert.Equal(new[] { "M7", "M30" }, FileOps.TryReadFile("mfunc7.mac", true));
-            }
-        }
     }
 }

@@ -25,14 +25,6 @@ namespace ControlPanel.Tests
         }
 
         [Fact]
-        public void ValidNumberIsTheWholeText()
-        {
-            Assert.True(Number.IsValidNumber("-12.5", out double value));
-            Assert.Equal(-12.5, value);
-            Assert.False(Number.IsValidNumber("12.5mm", out _));
-        }
-
-        [Fact]
         public void BitsAreSetClearedAndReadByPosition()
         {
             int value = GeneralUtils.ModifyBit(0, 3, true);

@@ -66,7 +66,7 @@ namespace Wizard.Resources.Strings {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Axis {0}: the {1} jog rate was above the max rate, so it was set back..
+        ///   Looks up a localized string similar to Axis {0}: the {1} jog rate is above the max rate..
         /// </summary>
         internal static string MaxRateLTFastJog {
             get {
