@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Navigation;
 using System.Windows.Threading;
 using Wizard.Pages;
 using Wizard.Pages.Views;
@@ -91,6 +92,16 @@ namespace Wizard
             pageIndex = index;
             PageFrame.Navigate(pages[index]);
             BackButton.IsEnabled = index > 0;
+        }
+
+        /// <summary>
+        /// Only the Back and Next buttons change the page shown, so the frame's own journal, which
+        /// Backspace, Alt+Left and a mouse's back button browse, is refused.
+        /// </summary>
+        private void PageFrame_Navigating(object sender, NavigatingCancelEventArgs e)
+        {
+            if (e.NavigationMode == NavigationMode.Back || e.NavigationMode == NavigationMode.Forward)
+                e.Cancel = true;
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e)

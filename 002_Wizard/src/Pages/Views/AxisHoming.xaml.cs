@@ -93,6 +93,17 @@ namespace Wizard.Pages.Views
             this.data.Axis3.HomePriority = Convert.ToInt32(TextBoxAxis3HomeSequence.Text);
             this.data.Axis4.HomePriority = Convert.ToInt32(TextBoxAxis4HomeSequence.Text);
 
+            // The travel-limit boxes are read as they show after their sign checks on LostFocus,
+            // axis 4's too, which the LostFocus handlers fill while it is slaved.
+            this.data.Axis1.PlusTravelLimit = Convert.ToDouble(TextBoxAxis1PlusTravelLimit.Text);
+            this.data.Axis2.PlusTravelLimit = Convert.ToDouble(TextBoxAxis2PlusTravelLimit.Text);
+            this.data.Axis3.PlusTravelLimit = Convert.ToDouble(TextBoxAxis3PlusTravelLimit.Text);
+            this.data.Axis4.PlusTravelLimit = Convert.ToDouble(TextBoxAxis4PlusTravelLimit.Text);
+            this.data.Axis1.MinusTravelLimit = Convert.ToDouble(TextBoxAxis1MinusTravelLimit.Text);
+            this.data.Axis2.MinusTravelLimit = Convert.ToDouble(TextBoxAxis2MinusTravelLimit.Text);
+            this.data.Axis3.MinusTravelLimit = Convert.ToDouble(TextBoxAxis3MinusTravelLimit.Text);
+            this.data.Axis4.MinusTravelLimit = Convert.ToDouble(TextBoxAxis4MinusTravelLimit.Text);
+
             // With neither file radio checked, HomingFileType keeps its earlier value.
             data.AxisHoming.IsSimpleHomeActivated = RadioSimple.IsChecked == true;
 

@@ -46,8 +46,7 @@ namespace Wizard.Pages.Views
             {
                 MinSInput.Text = data.PWMSetup.minimums.ToString();
             }
-            // JTechON codes: 1 is laser, 2 is BLDC, 3 is VFD. Any other value leaves all three
-            // boxes as the XAML set them.
+            // JTechON codes: 1 is laser, 2 is BLDC, 3 is VFD. Any other value shows Default.
             if (MainWindow.wizardSettings.JTechON == 1)
             {
                 jtechRadio.IsChecked = true;
@@ -59,6 +58,10 @@ namespace Wizard.Pages.Views
             else if (MainWindow.wizardSettings.JTechON == 3)
             {
                 VFDRadio.IsChecked = true;
+            }
+            else
+            {
+                defaultRadio.IsChecked = true;
             }
         }
 
@@ -88,8 +91,8 @@ namespace Wizard.Pages.Views
             {
                 data.PWMSetup.minimums = Convert.ToDouble(MinSInput.Text);
             }
-            // Only the three spindle-type boxes are written back. If none is checked, JTechON
-            // keeps its previous value.
+            // Default is written as 0. If no spindle-type box is checked, JTechON keeps its
+            // previous value.
             if (jtechRadio.IsChecked.Value)
             {
                 MainWindow.wizardSettings.JTechON = 1;
@@ -101,6 +104,10 @@ namespace Wizard.Pages.Views
             else if (VFDRadio.IsChecked.Value)
             {
                 MainWindow.wizardSettings.JTechON = 3;
+            }
+            else if (defaultRadio.IsChecked.Value)
+            {
+                MainWindow.wizardSettings.JTechON = 0;
             }
       
             return true;
