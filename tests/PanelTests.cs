@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using VirtualControlPanel;
@@ -36,6 +39,31 @@ namespace ControlPanel.Tests
                     definition.Load(Path.Combine("resources", "vcp", "Buttons", button.InnerText, button.InnerText + ".xml"));
                     Assert.NotNull(definition.DocumentElement["skin_event_num"]);
                 }
+            }
+        }
+
+        [Fact]
+        public void OptionsReadTheirDotDecimalsInACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                // The constructor reaches a message box, so the options are handed in as Load
+                // stores them.
+                Options options = (Options)FormatterServices.GetUninitializedObject(typeof(Options));
+                options.OptionCollection = new Dictionary<Options.Option, Options.VcpOption>
+                {
+                    { Options.Option.Transparency, new Options.VcpOption(Options.Option.Transparency, "0.8") },
+                    { Options.Option.Left, new Options.VcpOption(Options.Option.Left, "100.5") }
+                };
+
+                Assert.Equal(0.8, options.Transparency);
+                Assert.Equal(100.5, options.Left);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }

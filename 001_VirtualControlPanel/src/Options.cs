@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
@@ -11,7 +12,7 @@ namespace VirtualControlPanel
     /// <summary>
     /// Holds the panel's display settings, read from an XML list of name/value pairs at
     /// construction and written back by Save. Values stay as strings and are converted only when a
-    /// typed property is read.
+    /// typed property is read; numbers are kept with a dot, whatever the culture.
     /// </summary>
     public class Options
     {
@@ -226,7 +227,7 @@ namespace VirtualControlPanel
         {
             get
             {
-                return Convert.ToDouble(GetOption(Option.Transparency));
+                return Convert.ToDouble(GetOption(Option.Transparency), CultureInfo.InvariantCulture);
             }
         }
 
@@ -242,7 +243,7 @@ namespace VirtualControlPanel
         {
             get
             {
-                return Convert.ToDouble(GetOption(Option.Height));
+                return Convert.ToDouble(GetOption(Option.Height), CultureInfo.InvariantCulture);
             }
         }
 
@@ -250,7 +251,7 @@ namespace VirtualControlPanel
         {
             get
             {
-                return Convert.ToDouble(GetOption(Option.Width));
+                return Convert.ToDouble(GetOption(Option.Width), CultureInfo.InvariantCulture);
             }
         }
 
@@ -258,7 +259,7 @@ namespace VirtualControlPanel
         {
             get
             {
-                return Convert.ToDouble(GetOption(Option.Left));
+                return Convert.ToDouble(GetOption(Option.Left), CultureInfo.InvariantCulture);
             }
         }
 
@@ -266,7 +267,7 @@ namespace VirtualControlPanel
         {
             get
             {
-                return Convert.ToDouble(GetOption(Option.Top));
+                return Convert.ToDouble(GetOption(Option.Top), CultureInfo.InvariantCulture);
             }
         }
     }
