@@ -58,6 +58,12 @@ namespace Wizard.Vcp
             // One shared document is reused. Options are loaded, edited and saved before the skin
             // file is loaded into the same object.
             xml = new XmlDocument();
+            // Each Save starts over, so a later one in the same process rewrites the skin again.
+            lathe_axes = 0;
+            removed = true;
+            lathe_4th_axis = false;
+            plus_done = false;
+            minus_done = false;
             if (!MainWindow.wizardSettings.CustomPLC)
             {
                 // Only DirectoryNotFoundException is caught. Any other load error propagates out
@@ -286,8 +292,7 @@ namespace Wizard.Vcp
                 XmlAttribute clickopacity = button_node.Attributes["click_opacity"];
                 XmlAttribute clickcolor = button_node.Attributes["click_color"];
                 
-                // Nothing in this class clears these bits, so each position is replaced at most
-                // once for the whole process, across repeated Save calls.
+                // Save clears these bits, so each position is replaced at most once per Save.
                 if (row == 7 && column == 4 && !GeneralUtils.IsBitSet(lathe_axes, 0)) //X +
                 {
                     // A fresh element is built instead of editing the old one. Only row, column,
@@ -630,6 +635,10 @@ namespace Wizard.Vcp
                             temp.SetAttribute("click_opacity", button_node.Attributes["click_opacity"].Value);
                         if (clickcolor != null)
                             temp.SetAttribute("click_color", button_node.Attributes["click_color"].Value);
+                        if (rowspan != null)
+                            temp.SetAttribute("row_span", button_node.Attributes["row_span"].Value);
+                        if (columnspan != null)
+                            temp.SetAttribute("column_span", button_node.Attributes["column_span"].Value);
                         temp.InnerText = directory;
                         root_node.ReplaceChild(temp, button_node);
                         valueChanged = true;
@@ -657,12 +666,15 @@ namespace Wizard.Vcp
                             temp.SetAttribute("click_opacity", button_node.Attributes["click_opacity"].Value);
                         if (clickcolor != null)
                             temp.SetAttribute("click_color", button_node.Attributes["click_color"].Value);
+                        if (rowspan != null)
+                            temp.SetAttribute("row_span", button_node.Attributes["row_span"].Value);
+                        if (columnspan != null)
+                            temp.SetAttribute("column_span", button_node.Attributes["column_span"].Value);
                         temp.InnerText = directory;
                         root_node.ReplaceChild(temp, button_node);
                         valueChanged = true;
-                        // removed, lathe_4th_axis, plus_done and minus_done are never reset in
-                        // this class. Their values carry over to later Save calls in the same
-                        // process.
+                        // removed, lathe_4th_axis, plus_done and minus_done are reset at the start
+                        // of each Save.
                         removed = false;
                         if (MainWindow.mainWindow.IsLathe)
                             lathe_4th_axis = true;
@@ -681,6 +693,10 @@ namespace Wizard.Vcp
                             temp.SetAttribute("click_opacity", button_node.Attributes["click_opacity"].Value);
                         if (clickcolor != null)
                             temp.SetAttribute("click_color", button_node.Attributes["click_color"].Value);
+                        if (rowspan != null)
+                            temp.SetAttribute("row_span", button_node.Attributes["row_span"].Value);
+                        if (columnspan != null)
+                            temp.SetAttribute("column_span", button_node.Attributes["column_span"].Value);
                         temp.InnerText = directory;
                         root_node.ReplaceChild(temp, button_node);
                         valueChanged = true;
@@ -691,7 +707,7 @@ namespace Wizard.Vcp
                     if ((lathe_4th_axis == MainWindow.mainWindow.IsMill) && !lathe_4th_axis) //if one axes mill put in missing Y
                     {
                         // This inserts a new (7,2) button ahead of the first row-8 button, once
-                        // per process because plus_done guards it.
+                        // per Save because plus_done guards it.
                         if (row == 8 && dir == '+' && !plus_done) //Y+
                         {
                             XmlElement temp = xml.CreateElement("button");
@@ -806,6 +822,9 @@ namespace Wizard.Vcp
             if (skin_event != null)
                 try { skin_event_num = System.Convert.ToInt32(skin_event.InnerText); }
                 catch (Exception) { }
+            // A definition without the node gets an empty one, which the number then replaces.
+            if (skin_event == null)
+                skin_event = root.AppendChild(doc.CreateElement("skin_event_num"));
 
             if (axis == MainWindow.data.Axis3.AxisNumber)
             {

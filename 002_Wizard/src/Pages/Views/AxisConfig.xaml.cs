@@ -482,9 +482,9 @@ namespace Wizard.Pages.Views
                 ((TextBox)sender).Text = data.Axis1.FastJogRate.ToString();
             }
 
-            // txt was read before any revert, while the box text may now hold the saved value. A
-            // smaller typed value than the reverted one triggers the message.
-            if (Convert.ToDouble(txt) < Convert.ToDouble(axis1FastJogRateInput.Text))
+            // txt was read before any revert, so a typed rate above the max rate triggers the
+            // message.
+            if (Convert.ToDouble(txt) > Convert.ToDouble(axis1MaxRateInput.Text))
                 MainWindow.MaxRateLTFastJogMsg(1, "Fast");
         }
 
@@ -500,7 +500,7 @@ namespace Wizard.Pages.Views
                 ((TextBox)sender).Text = data.Axis2.FastJogRate.ToString();
             }
 
-            if (Convert.ToDouble(txt) < Convert.ToDouble(axis2FastJogRateInput.Text))
+            if (Convert.ToDouble(txt) > Convert.ToDouble(axis2MaxRateInput.Text))
                 MainWindow.MaxRateLTFastJogMsg(2, "Fast");
         }
 
@@ -516,7 +516,7 @@ namespace Wizard.Pages.Views
                 ((TextBox)sender).Text = data.Axis3.FastJogRate.ToString();
             }
 
-            if (Convert.ToDouble(txt) < Convert.ToDouble(axis3FastJogRateInput.Text))
+            if (Convert.ToDouble(txt) > Convert.ToDouble(axis3MaxRateInput.Text))
                 MainWindow.MaxRateLTFastJogMsg(3, "Fast");
         }
 
@@ -532,7 +532,7 @@ namespace Wizard.Pages.Views
                 ((TextBox)sender).Text = data.Axis4.FastJogRate.ToString();
             }
 
-            if (Convert.ToDouble(txt) < Convert.ToDouble(axis4FastJogRateInput.Text))
+            if (Convert.ToDouble(txt) > Convert.ToDouble(axis4MaxRateInput.Text))
                 MainWindow.MaxRateLTFastJogMsg(4, "Fast");
         }
 

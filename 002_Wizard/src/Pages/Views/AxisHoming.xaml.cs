@@ -17,6 +17,12 @@ namespace Wizard.Pages.Views
         private bool isFourthAxisEnabled;
         private bool isAutoSquaring;
 
+        /// <summary>
+        /// The axis that a slaved axis 4 follows, whatever the sign of the pairing; 0 when it is
+        /// independent.
+        /// </summary>
+        private int fourthAxisPartner;
+
         public AxisHoming(Data data)
         {
             this.InitializeComponent();
@@ -34,9 +40,10 @@ namespace Wizard.Pages.Views
             // (zero). Any nonzero value makes it a slave of another axis, so its own rows are
             // hidden below.
             this.isFourthAxisEnabled = !Convert.ToBoolean(data.PairedAxes.SlaveAxisPairingValue);
+            this.fourthAxisPartner = Math.Abs((int)data.PairedAxes.SlaveAxisPairingValue);
             this.isAutoSquaring = Convert.ToBoolean(data.PairedAxes.AutomaticOrManualSquaring);
             // The boxes' bindings fill them once the DataContext is set, and the sequence boxes'
-            // TextChanged handlers read isFourthAxisEnabled, so it is set first.
+            // TextChanged handlers read fourthAxisPartner, so it is set first.
             this.DataContext = data;
             if (!this.isFourthAxisEnabled)
             {
@@ -76,8 +83,7 @@ namespace Wizard.Pages.Views
         }
 
         /// <summary>
-        /// Always returns true. A sequence box holding text that is not an integer makes
-        /// Convert.ToInt32 throw instead.
+        /// Returns false, with a message, while a sequence box is empty.
         /// </summary>
         public bool Save()
         {
@@ -87,14 +93,23 @@ namespace Wizard.Pages.Views
             this.data.Axis1.HomingDirection = (Direction)ComboBoxAxis1HomeDirection.SelectedIndex;
             this.data.Axis2.HomingDirection = (Direction)ComboBoxAxis2HomeDirection.SelectedIndex;
             this.data.Axis3.HomingDirection = (Direction)ComboBoxAxis3HomeDirection.SelectedIndex;
+            this.data.Axis4.HomingDirection = (Direction)ComboBoxAxis4HomeDirection.SelectedIndex;
 
-            this.data.Axis1.HomePriority = Convert.ToInt32(TextBoxAxis1HomeSequence.Text);
-            this.data.Axis2.HomePriority = Convert.ToInt32(TextBoxAxis2HomeSequence.Text);
-            this.data.Axis3.HomePriority = Convert.ToInt32(TextBoxAxis3HomeSequence.Text);
-            this.data.Axis4.HomePriority = Convert.ToInt32(TextBoxAxis4HomeSequence.Text);
+            try
+            {
+                this.data.Axis1.HomePriority = Convert.ToInt32(TextBoxAxis1HomeSequence.Text);
+                this.data.Axis2.HomePriority = Convert.ToInt32(TextBoxAxis2HomeSequence.Text);
+                this.data.Axis3.HomePriority = Convert.ToInt32(TextBoxAxis3HomeSequence.Text);
+                this.data.Axis4.HomePriority = Convert.ToInt32(TextBoxAxis4HomeSequence.Text);
+            }
+            catch (FormatException)
+            {
+                MessageUtils.ShowErrorMessage("Each home sequence box needs a number.");
+                return false;
+            }
 
             // The travel-limit boxes are read as they show after their sign checks on LostFocus,
-            // axis 4's too, which the LostFocus handlers fill while it is slaved.
+            // axis 4's too, which its partner's LostFocus handlers fill while it is slaved.
             this.data.Axis1.PlusTravelLimit = Convert.ToDouble(TextBoxAxis1PlusTravelLimit.Text);
             this.data.Axis2.PlusTravelLimit = Convert.ToDouble(TextBoxAxis2PlusTravelLimit.Text);
             this.data.Axis3.PlusTravelLimit = Convert.ToDouble(TextBoxAxis3PlusTravelLimit.Text);
@@ -141,7 +156,7 @@ namespace Wizard.Pages.Views
                 data.AxisHoming.HomingType = Data.HomeType.Jog;
             }
 
-            // Mirroring again after the other axes are saved keeps Axis4 in step with its
+            // Mirroring again after the other axes are saved keeps a slaved Axis4 in step with its
             // partner's saved direction.
             this.MirrorFourthAxisWithAxis((int)data.PairedAxes.SlaveAxisPairingValue);
 
@@ -150,8 +165,8 @@ namespace Wizard.Pages.Views
 
         /// <summary>
         /// Mill and router home axis 3 first (sequence 1), then 2, then 1. Lathe homes 1, 2, 3 in
-        /// order. When axis 4 is slaved, each Text assignment also overwrites axis 4 through
-        /// AxisHomeSequence_TextChanged, so axis 4 ends with the value of the last box set.
+        /// order. When axis 4 is slaved, its partner's Text assignment also sets axis 4 through
+        /// AxisHomeSequence_TextChanged.
         /// </summary>
         private void AssignDefaultHomingOrder()
         {
@@ -233,6 +248,11 @@ namespace Wizard.Pages.Views
             this.CheckForAutoSquaring();
             this.FigureOutDisables();
             this.AssignDefaultHomingOrder();
+            // Auto-squaring may have put Home Switch back, and its rows stay shown.
+            if (RadioSimple.IsChecked != true)
+            {
+                return;
+            }
             // Jog To Home has no direction or sequence to choose, so their grid rows are
             // collapsed.
             for (int i = 0; i < this.GridHomeDir.Children.Count; i++)
@@ -301,11 +321,14 @@ namespace Wizard.Pages.Views
         }        
 
         /// <summary>
-        /// The direction mirror uses the signed value: 1 copies axis 1, 2 copies axis 2, and every
-        /// other value copies axis 3. This includes 0 and negative values.
+        /// The direction mirror uses the partner whatever the pairing's sign: 1 copies axis 1, 2
+        /// copies axis 2 and 3 copies axis 3. With 0 axis 4 keeps its own direction.
         /// </summary>
         private void MirrorFourthAxisWithAxis(int axis)
         {
+            // Due to this being able to go negative, have to take the absolute value.
+            axis = System.Math.Abs(axis);
+
             if (axis == 1)
             {
                 this.ComboBoxAxis4HomeDirection.SelectedItem = this.ComboBoxAxis1HomeDirection.SelectedItem;
@@ -314,13 +337,10 @@ namespace Wizard.Pages.Views
             {
                 this.ComboBoxAxis4HomeDirection.SelectedItem = this.ComboBoxAxis2HomeDirection.SelectedItem;
             }
-            else
+            else if (axis != 0)
             {
                 this.ComboBoxAxis4HomeDirection.SelectedItem = this.ComboBoxAxis3HomeDirection.SelectedItem;
             }
-
-            // Due to this being able to go negative, have to take the absolute value.
-            axis = System.Math.Abs(axis);
 
             // Zero means no pairing, so Axis4 is left unpaired. Find returns null when no axis has
             // that number.
@@ -383,28 +403,28 @@ namespace Wizard.Pages.Views
         }
 
         /// <summary>
-        /// Changes are copied to axis 4 only while it is slaved. Since all axes share the same
-        /// items array, the same index means the same direction.
+        /// Changes are copied to axis 4 only from its partner while it is slaved. Since all axes
+        /// share the same items array, the same index means the same direction.
         /// </summary>
         private void AxisHomeDirection_DropDownClosed(object sender, System.EventArgs e)
         {
             if(sender == this.ComboBoxAxis1HomeDirection)
             {
-                if(!this.isFourthAxisEnabled)
+                if(this.fourthAxisPartner == 1)
                 {
                     this.ComboBoxAxis4HomeDirection.SelectedIndex = this.ComboBoxAxis1HomeDirection.SelectedIndex;
                 }
             }
             else if(sender == this.ComboBoxAxis2HomeDirection)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 2)
                 {
                     this.ComboBoxAxis4HomeDirection.SelectedIndex = this.ComboBoxAxis2HomeDirection.SelectedIndex;
                 }
             }
             else if (sender == this.ComboBoxAxis3HomeDirection)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 3)
                 {
                     this.ComboBoxAxis4HomeDirection.SelectedIndex = this.ComboBoxAxis3HomeDirection.SelectedIndex;
                 }
@@ -413,27 +433,27 @@ namespace Wizard.Pages.Views
 
         /// <summary>
         /// This also fires for programmatic Text changes, such as the defaults in
-        /// AssignDefaultHomingOrder.
+        /// AssignDefaultHomingOrder. Only the partner of a slaved axis 4 sets its box.
         /// </summary>
         private void AxisHomeSequence_TextChanged(object sender, System.Windows.RoutedEventArgs e)
         {
             if (sender == this.TextBoxAxis1HomeSequence)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 1)
                 {
                     TextBoxAxis4HomeSequence.Text = this.TextBoxAxis1HomeSequence.Text;
                 }
             }
             else if (sender == this.TextBoxAxis2HomeSequence)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 2)
                 {
                     TextBoxAxis4HomeSequence.Text = this.TextBoxAxis2HomeSequence.Text;
                 }
             }
             else if (sender == this.TextBoxAxis3HomeSequence)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 3)
                 {
                     TextBoxAxis4HomeSequence.Text = this.TextBoxAxis3HomeSequence.Text;
                 }
@@ -444,21 +464,21 @@ namespace Wizard.Pages.Views
         {
             if (sender == this.TextBoxAxis1MinusTravelLimit)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 1)
                 {
                     TextBoxAxis4MinusTravelLimit.Text = this.TextBoxAxis1MinusTravelLimit.Text;
                 }
             }
             else if (sender == this.TextBoxAxis2MinusTravelLimit)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 2)
                 {
                     TextBoxAxis4MinusTravelLimit.Text = this.TextBoxAxis2MinusTravelLimit.Text;
                 }
             }
             else if (sender == this.TextBoxAxis3MinusTravelLimit)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 3)
                 {
                     TextBoxAxis4MinusTravelLimit.Text = this.TextBoxAxis3MinusTravelLimit.Text;
                 }
@@ -469,21 +489,21 @@ namespace Wizard.Pages.Views
         {
             if (sender == this.TextBoxAxis1PlusTravelLimit)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 1)
                 {
                     TextBoxAxis4PlusTravelLimit.Text = this.TextBoxAxis1PlusTravelLimit.Text;
                 }
             }
             else if (sender == this.TextBoxAxis2PlusTravelLimit)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 2)
                 {
                     TextBoxAxis4PlusTravelLimit.Text = this.TextBoxAxis2PlusTravelLimit.Text;
                 }
             }
             else if (sender == this.TextBoxAxis3PlusTravelLimit)
             {
-                if (!this.isFourthAxisEnabled)
+                if (this.fourthAxisPartner == 3)
                 {
                     TextBoxAxis4PlusTravelLimit.Text = this.TextBoxAxis3PlusTravelLimit.Text;
                 }

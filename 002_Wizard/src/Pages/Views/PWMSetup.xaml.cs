@@ -570,9 +570,9 @@ namespace Wizard.Pages.Views
 
             if (!isValid)
             {
-                // On rejection the field reverts to the saved minimum. It uses the saved range
-                // flag to pick the scale, not the current state of rangeEnableBox.
-                if (data.PWMSetup.PWMVelcoity100 == false)
+                // On rejection the field reverts to the saved minimum, in the scale that
+                // rangeEnableBox shows now and Save reads it in.
+                if (rangeEnableBox.IsChecked == false)
                 {
                     ((System.Windows.Controls.TextBox)sender).Text = (data.PWMSetup.minimums * 10).ToString();
                 }

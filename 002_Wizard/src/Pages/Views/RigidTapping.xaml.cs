@@ -19,8 +19,8 @@ namespace Wizard.Pages.Views
         }
 
         /// <summary>
-        /// The M-function fields are shown with an "M" prefix. Save strips the first character
-        /// again, so the two places must stay in step.
+        /// The M-function fields are shown with an "M" prefix. Save strips it again, and takes the
+        /// number without it too.
         /// </summary>
         public void Load(Data data)
         {
@@ -52,16 +52,24 @@ namespace Wizard.Pages.Views
             {
                 data.SpindleSetup.rigidTappingIsEnabled = false;
             }
-            data.SpindleSetup.minimumRigidTappingRpm = Convert.ToDouble(rigidTappingMinRigidTappingSpinSpeedTextBox.Text);
-            data.SpindleSetup.durationforMinTappingRpm = Convert.ToDouble(rigidTappingDurationOfMinSpinSpeedTextBox.Text);
-            data.SpindleSetup.spindleDrift = Convert.ToDouble(rigidTappingSpindleDriftTextBox.Text);
-            data.SpindleSetup.spindleDecelTime = Convert.ToDouble(rigidTappingSpindleAccelTextBox.Text);
-            data.SpindleSetup.rigidTappingAccelDistance = Convert.ToDouble(rigidTappingAccelDistTextBox.Text);
-            data.SpindleSetup.rigidTappingSyncDistance = Convert.ToDouble(rigidTappingZSyncDistTextBox.Text);
-            // Substring(1) drops the leading "M", so "M5" is stored as 5. If the field does not
-            // start with one character of prefix, its first digit is lost.
-            data.SpindleSetup.mfuncToRunBottomOfG84 = Convert.ToDouble(rigidTappingMFuncBottomOfHole84TextBox.Text.Substring(1));
-            data.SpindleSetup.mfuncToRunBottomOfG74 = Convert.ToDouble(rigidTappingMFuncBottomOfHole74TextBox.Text.Substring(1));
+            // An empty box, or one that is not a number, keeps the page open with a message.
+            try
+            {
+                data.SpindleSetup.minimumRigidTappingRpm = Convert.ToDouble(rigidTappingMinRigidTappingSpinSpeedTextBox.Text);
+                data.SpindleSetup.durationforMinTappingRpm = Convert.ToDouble(rigidTappingDurationOfMinSpinSpeedTextBox.Text);
+                data.SpindleSetup.spindleDrift = Convert.ToDouble(rigidTappingSpindleDriftTextBox.Text);
+                data.SpindleSetup.spindleDecelTime = Convert.ToDouble(rigidTappingSpindleAccelTextBox.Text);
+                data.SpindleSetup.rigidTappingAccelDistance = Convert.ToDouble(rigidTappingAccelDistTextBox.Text);
+                data.SpindleSetup.rigidTappingSyncDistance = Convert.ToDouble(rigidTappingZSyncDistTextBox.Text);
+                // TrimStart drops the leading "M", so "M5" and "5" are both stored as 5.
+                data.SpindleSetup.mfuncToRunBottomOfG84 = Convert.ToDouble(rigidTappingMFuncBottomOfHole84TextBox.Text.TrimStart('M', 'm'));
+                data.SpindleSetup.mfuncToRunBottomOfG74 = Convert.ToDouble(rigidTappingMFuncBottomOfHole74TextBox.Text.TrimStart('M', 'm'));
+            }
+            catch (FormatException)
+            {
+                MessageUtils.ShowErrorMessage("Each box needs a number.");
+                return false;
+            }
             data.SpindleSetup.doNotWaitForIndexPulse = (bool)rigidTappingDoNotWaitForIndexPulseCheckBox.IsChecked;
             data.SpindleSetup.allowSpindleOverride = (bool)rigidTappingAllowSpindleOverrideCheckBox.IsChecked;
             // The bits value is rebuilt from zero on each save, so a cleared option cannot leave
