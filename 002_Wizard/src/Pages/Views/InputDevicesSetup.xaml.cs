@@ -25,20 +25,20 @@ namespace Wizard.Pages.Views
         public void Load(Data data)
         {
             this.data = data;
-            ComboBoxTouchScreen.IsChecked = data.InputDevices.TouchScreenEnabled;
+            CheckBoxTouchScreen.IsChecked = data.InputDevices.TouchScreenEnabled;
             ComboBoxUSBOperatorControl.SelectedIndex = (int)data.InputDevices.USBOperatorControlType;
-            ComboBoxVirtualControlPanel.IsChecked = data.InputDevices.VirtualControlPanelEnabled;
+            CheckBoxVirtualControlPanel.IsChecked = data.InputDevices.VirtualControlPanelEnabled;
         }
 
 
         public bool Save()
         {
             // Convert.ToBoolean turns an unset (null) checkbox state into false.
-            data.InputDevices.TouchScreenEnabled =  System.Convert.ToBoolean(ComboBoxTouchScreen.IsChecked);
+            data.InputDevices.TouchScreenEnabled =  System.Convert.ToBoolean(CheckBoxTouchScreen.IsChecked);
             // If nothing is selected, SelectedIndex is -1 and the enum receives that value
             // unchecked.
             data.InputDevices.USBOperatorControlType = (USBOperatorControl)ComboBoxUSBOperatorControl.SelectedIndex;
-            data.InputDevices.VirtualControlPanelEnabled = System.Convert.ToBoolean(ComboBoxVirtualControlPanel.IsChecked);
+            data.InputDevices.VirtualControlPanelEnabled = System.Convert.ToBoolean(CheckBoxVirtualControlPanel.IsChecked);
             return true;
         }
     }
