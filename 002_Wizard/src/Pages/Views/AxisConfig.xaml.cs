@@ -55,23 +55,14 @@ namespace Wizard.Pages.Views
             {
                 // check to see what we need
                 int index = axisNum + 1;
-                var stepsPerRevInputT = "axis" + index + "StepsPerRevInput";
-                var turnRatioInputT = "axis" + index + "TurnRatioInput";
-                var lashCompInputT = "axis" + index + "LashCompInput";
-                var fastJogRateInputT = "axis" + index + "FastJogRateInput";
-                var slowJogRateInputT = "axis" + index + "SlowJogRateInput";
-                var maxRateInputT = "axis" + index + "MaxRateInput";
-                var accelRateInputT = "axis" + index + "AccelRateInput";
-                var labelBoxT = "axis" + index + "LabelBox";
-
-                var stepsPerRevInput = (TextBox)FindName(stepsPerRevInputT);
-                var turnRatioInput = (TextBox)FindName(turnRatioInputT);
-                var lashCompInput = (TextBox)FindName(lashCompInputT);
-                var fastJogRateInput = (TextBox)FindName(fastJogRateInputT);
-                var slowJogRateInput = (TextBox)FindName(slowJogRateInputT);
-                var maxRateInput = (TextBox)FindName(maxRateInputT);
-                var accelRateInput = (TextBox)FindName(accelRateInputT);
-                var labelBox = (ComboBox)FindName(labelBoxT);
+                var stepsPerRevInput = (TextBox)FindName("axis" + index + "StepsPerRevInput");
+                var turnRatioInput = (TextBox)FindName("axis" + index + "TurnRatioInput");
+                var lashCompInput = (TextBox)FindName("axis" + index + "LashCompInput");
+                var fastJogRateInput = (TextBox)FindName("axis" + index + "FastJogRateInput");
+                var slowJogRateInput = (TextBox)FindName("axis" + index + "SlowJogRateInput");
+                var maxRateInput = (TextBox)FindName("axis" + index + "MaxRateInput");
+                var accelRateInput = (TextBox)FindName("axis" + index + "AccelRateInput");
+                var labelBox = (ComboBox)FindName("axis" + index + "LabelBox");
 
                 stepsPerRevInput.Text = axisArray[axisNum].StepsPerRev.ToString();
                 turnRatioInput.Text = axisArray[axisNum].TurnRatio.ToString();

@@ -290,12 +290,7 @@ namespace Wizard.Pages.Views
 
         private void FigureOutDisables()
         {
-            bool NormalOption;
-            {
-                bool radioCondition0 = this.RadioAuto.IsChecked == true;
-                bool radioCondition1 = this.RadioWizard.IsChecked == true;
-                NormalOption = radioCondition0 && radioCondition1;
-            }
+            bool NormalOption = this.RadioAuto.IsChecked == true && this.RadioWizard.IsChecked == true;
             EnableHomeBoxes(NormalOption);
         }
 
